@@ -7,7 +7,7 @@ public class CameraTransition : MonoBehaviour
 {
     public float transitionTime = 1f;
     private Vector3 originalCameraPosition;
-    public ArrowKeyMovement player;
+    public MonoBehaviour player;
     private int spriteIndex;
     LayerMask allObj;
 

@@ -8,7 +8,8 @@ public class PlayerCustomController : MonoBehaviour
     public GameObject sword;
 
     /// <summary>
-    /// Static, so every instance shares it; Start resets it to true on each load.
+    /// Static, so every instance shares it. Movement is read from ArrowKeyMovement.playerMove, the
+    /// flag the room slide locks, and Start resets that one to true on each load.
     /// </summary>
     public static bool playerMove = true;
 
@@ -67,7 +68,7 @@ public class PlayerCustomController : MonoBehaviour
     void Start()
     {
         SpriteRenderer sprite = GetComponent<SpriteRenderer>();
-        playerMove = true;
+        ArrowKeyMovement.playerMove = true;
         Screen.SetResolution(1024, 960, false);
         targetSwordPosition = sword.transform.position;
         originalSwordPosition = sword.transform.position; // done initliaze
@@ -81,10 +82,11 @@ public class PlayerCustomController : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (playerMove && !isAttacking)
+        if (ArrowKeyMovement.playerMove && !isAttacking)
         {
             HandleInput();
         }
+        HandleSwordAttack();
         
        
     }
@@ -93,7 +95,7 @@ public class PlayerCustomController : MonoBehaviour
     {
         // Blocked while any attack or shot is in progress, so a new swing cannot restart the sword
         // mid-flight.
-        if (playerMove && Input.GetKeyDown(KeyCode.X) && !isAttacking && !isAttackingRanged && !isShooting) //key for attcak is "X"
+        if (ArrowKeyMovement.playerMove && Input.GetKeyDown(KeyCode.X) && !isAttacking && !isAttackingRanged && !isShooting) //key for attcak is "X"
         {
             Debug.Log("ATTACK");
             StartSwordAttack();
