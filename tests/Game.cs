@@ -41,6 +41,23 @@ public abstract class Game
     protected static ArrowKeyMovement Movement { get { return Player.GetComponent<ArrowKeyMovement>(); } }
     protected static Vector3 CameraAt { get { return Camera.main.transform.position; } }
 
+    /// <summary>A still enemy for the weapons to hit: tagged "enemy", 2 health, a rupee drop, and CanMove.</summary>
+    protected static HasHealth Dummy(float x, float y)
+    {
+        GameObject drop = Host.Prefab(new GameObject("Drop") { tag = "rupee" });
+        GameObject enemy = new GameObject("Dummy") { tag = "enemy" };
+        enemy.transform.position = new Vector3(x, y, 0f);
+        enemy.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 1f);
+        enemy.AddComponent<CanMove>();
+        enemy.AddComponent<CharacterFlash>().character = enemy.AddComponent<SpriteRenderer>();
+        HasHealth health = enemy.AddComponent<HasHealth>();
+        health.maxHealth = 2;
+        health.wallLayer = LayerMask.GetMask("Outer Wall");
+        health.spawnObjects = new[] { drop };
+        Host.RunFrame();
+        return health;
+    }
+
     protected static void Put(GameObject o, float x, float y)
     {
         o.transform.position = new Vector3(x, y, o.transform.position.z);

@@ -30,9 +30,17 @@ public class PhysicsJobTests : Game
         Host.RunFrame();
         Assert.Equal(2.5f, health.health);
         Assert.True(Player.transform.position.x < 46f);
+        Assert.False(Movement.sprite.enabled);
         Put(Player, 46f, 8f);
         Put(stalfos, 48f, 8f);
         Host.RunFrame();
+        Put(stalfos, 46.5f, 8f);
+        Host.RunFrame();
+        Assert.Equal(2.5f, health.health);
+
+        HasHealth.GodMode = true;
+        Host.RunFrames(50);
+        Put(Player, 46f, 8f);
         Put(stalfos, 46.5f, 8f);
         Host.RunFrame();
         Assert.Equal(2.5f, health.health);
