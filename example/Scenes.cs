@@ -113,7 +113,10 @@ public static class Scenes
         exit.AddComponent<DoorExit>().cameraOffset = new Vector3(0f, 11f, 0f);
     }
 
-    /// <summary>The spell room: water tiles north of the player, a moveable block and a Stalfos south.</summary>
+    /// <summary>
+    /// The spell room: water tiles north of the player, a moveable block and a Stalfos south. The
+    /// block stands within the wind's reach but off the thrown boomerang's line.
+    /// </summary>
     static void CustomLevel()
     {
         CameraTransition camera = MainCamera(7.5f, 5.5f);
@@ -131,7 +134,7 @@ public static class Scenes
         {
             Solid("Water", x, 8f, 1f, 1f, "Water").transform.position = new Vector3(x, 8f, 1f);
         }
-        GameObject block = Solid("Block", 7.5f, 5.5f, 1f, 1f, "Default");
+        GameObject block = Solid("Block", 8.3f, 5.2f, 1f, 1f, "Default");
         block.tag = "moveable";
         block.AddComponent<Rigidbody>();
         GameObject rupee = Host.Prefab(Make("Rupee", 0f, 0f, "Default", "rupee"));

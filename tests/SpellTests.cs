@@ -14,8 +14,8 @@ public class SpellTests : Game
         Assert.NotNull(Find("Wind"));
         Assert.InRange(Vector3.Distance(before, stalfos.position), 4.8f, 5.2f);
         Host.RunFrames(110);
-        Assert.InRange(block.position.y, 3.4f, 3.6f);
-        Assert.Equal(7.5f, block.position.x);
+        Assert.InRange(block.position.y, 3.1f, 3.3f);
+        Assert.Equal(8.3f, block.position.x);
     }
 
     [Fact]
