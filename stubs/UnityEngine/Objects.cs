@@ -22,7 +22,7 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public override bool Equals(object other) { return other is Object o && this == o; }
+        public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return base.GetHashCode(); }
 
         public static void Destroy(Object obj, float t = 0f) { Host.Destroy(obj, t); }
