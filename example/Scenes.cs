@@ -92,13 +92,10 @@ public static class Scenes
         aquamentus.leftBoundary = 88f;
         aquamentus.rightBoundary = 93f;
 
-        BladeTrap trap = Solid("Blade Trap", 32.5f, 12.5f, 0.8f, 0.8f, "Enemy").AddComponent<BladeTrap>();
-        trap.tag = "enemy";
+        BladeTrap trap = Enemy("Blade Trap", 32.5f, 12.5f, rupee).AddComponent<BladeTrap>();
         trap.playerLayerMask = LayerMask.GetMask("Player");
         trap.wallLayerMask = Walls;
-        GameObject wallMaster = Enemy("WallMaster", 44.5f, 13f, rupee);
-        wallMaster.AddComponent<CanMove>();
-        wallMaster.AddComponent<WallMaster>().gameCamera = camera;
+        Enemy("WallMaster", 44.5f, 13f, rupee).AddComponent<WallMaster>().gameCamera = camera;
 
         GameObject block = Solid("Push Block", 23.5f, 5.5f, 1f, 1f, "Inner Wall");
         MoveWall push = block.AddComponent<MoveWall>();
@@ -232,7 +229,7 @@ public static class Scenes
         health.wallLayer = Walls;
         health.spawnObjects = new[] { drop };
         enemy.AddComponent<CharacterFlash>().character = enemy.GetComponent<SpriteRenderer>();
-        if (name == "Stalfos" || name == "Goriya")
+        if (name == "Stalfos" || name == "Goriya" || name == "WallMaster")
         {
             enemy.AddComponent<CanMove>();
         }
