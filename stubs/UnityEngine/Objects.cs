@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -178,7 +177,7 @@ namespace UnityEngine
         /// <summary>Runs the routine to its first yield now; the engine resumes it each frame.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Coroutine c = new Coroutine { routine = routine, owner = this, startedFrame = Host.frame };
+            Coroutine c = new Coroutine { routine = routine, owner = this };
             Host.coroutines.Add(c);
             Host.Step(c);
             return c;

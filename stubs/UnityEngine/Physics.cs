@@ -189,15 +189,18 @@ namespace UnityEngine
                 rb.transform.position += v * Time.deltaTime;
             }
             List<Component> all = Colliders<Component>(~0).FindAll(c => c is Collider || c is Collider2D);
+            Vector3[] min = new Vector3[all.Count], max = new Vector3[all.Count];
+            for (int i = 0; i < all.Count; i++)
+            {
+                Bounds(all[i], out min[i], out max[i]);
+            }
             HashSet<(Component, Component)> touching = new HashSet<(Component, Component)>();
             for (int i = 0; i < all.Count; i++)
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Component a = all[i], b = all[j];
-                    Bounds(a, out Vector3 minA, out Vector3 maxA);
-                    Bounds(b, out Vector3 minB, out Vector3 maxB);
-                    if ((a is Collider) != (b is Collider) || Related(a.transform, b.transform) || ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer)) || !Overlap(minA, maxA, minB, maxB))
+                    if ((a is Collider) != (b is Collider) || !Overlap(min[i], max[i], min[j], max[j]) || Related(a.transform, b.transform) || ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer)))
                     {
                         continue;
                     }
