@@ -20,6 +20,16 @@ public class EnemyTests : Game
         }
     }
 
+    /// <summary>Stuns the enemy through its CanMove and checks it holds still for the 2 s stun.</summary>
+    static Vector3 StunHoldsStill(GameObject enemy)
+    {
+        enemy.GetComponent<CanMove>().canMove = true;
+        Vector3 held = enemy.transform.position;
+        Host.RunFrames(95);
+        Assert.Equal(held, enemy.transform.position);
+        return held;
+    }
+
     [Fact]
     public void AquamentusPacesAndFiresThreeFireballsThatLastTwoSeconds()
     {
@@ -106,10 +116,7 @@ public class EnemyTests : Game
         Assert.InRange(farthest, 5f, 5.2f);
         Assert.Equal(goriya.transform, boomerang.parent);
 
-        goriya.GetComponent<CanMove>().canMove = true;
-        Vector3 held = goriya.transform.position;
-        Host.RunFrames(95);
-        Assert.Equal(held, goriya.transform.position);
+        Vector3 held = StunHoldsStill(goriya);
         Host.RunFrames(10);
         Assert.NotEqual(held, goriya.transform.position);
     }
@@ -132,10 +139,7 @@ public class EnemyTests : Game
         Load("Dungeon");
         GameObject stalfos = Find("Stalfos");
         StaysInEnemyRoom(stalfos, 500);
-        stalfos.GetComponent<CanMove>().canMove = true;
-        Vector3 held = stalfos.transform.position;
-        Host.RunFrames(95);
-        Assert.Equal(held, stalfos.transform.position);
+        Vector3 held = StunHoldsStill(stalfos);
         StaysInEnemyRoom(stalfos, 100);
         Assert.NotEqual(held, stalfos.transform.position);
     }

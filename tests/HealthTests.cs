@@ -5,13 +5,8 @@ using Xunit;
 // The engine's state is global: tests run one at a time, each from an empty scene.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class HealthTests
+public class HealthTests : Game
 {
-    public HealthTests()
-    {
-        Host.Reset();
-    }
-
     [Fact]
     public void KeyOneTogglesGodModeAndFillsTheInventory()
     {
