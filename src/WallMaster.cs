@@ -154,14 +154,15 @@ public class WallMaster : MonoBehaviour
 
         // Unparents after moving so the player no longer follows the WallMaster's next cycle.
         character.transform.parent = null;
-        // Undoes the trigger state set on grab so the player collides normally again.
+        // Undoes the trigger state set on grab so the player collides normally again; its children
+        // (sword, arrow, boomerang) were triggers before the grab and stay triggers.
         character.gameObject.GetComponent<BoxCollider>().isTrigger = false;
         foreach (Transform child in character.gameObject.transform)
         {
             Collider childCollider = child.GetComponent<Collider>();
             if (childCollider != null)
             {
-                childCollider.isTrigger = false;
+                childCollider.isTrigger = true;
             }
         }
         

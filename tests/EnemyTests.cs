@@ -161,5 +161,17 @@ public class EnemyTests : Game
         Assert.Equal(new Vector3(39.5f, 2f, 0f), Player.transform.position);
         Assert.Equal(new Vector3(39.5f, 5.5f, -10f), CameraAt);
         Assert.True(ArrowKeyMovement.playerMove);
+
+        Movement.bowPicked = true;
+        Press(1, KeyCode.Space);
+        Press(1, KeyCode.Space);
+        Press(1, KeyCode.RightArrow);
+        GameObject arrow = Movement.bow;
+        Press(1, KeyCode.Z);
+        Host.RunFrames(80);
+        Assert.False(arrow.activeSelf);
+        Assert.Equal(Player.transform, arrow.transform.parent);
+        Press(1, KeyCode.Z);
+        Assert.True(arrow.activeSelf);
     }
 }
