@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Sword : MonoBehaviour
 {
-    public ArrowKeyMovement player;
+    public MonoBehaviour player;
 
     void Start()
     {
@@ -22,8 +22,15 @@ public class Sword : MonoBehaviour
             && !other.gameObject.CompareTag("heart"))
         {
             // Any trigger other than a pickup (rupee, bomb, key, heart) ends the ranged sword hit
-            // on the player.
-            player.rangedSwordHit = false;
+            // on whichever controller holds the sword.
+            if (player is ArrowKeyMovement arrowKeyMovement)
+            {
+                arrowKeyMovement.rangedSwordHit = false;
+            }
+            else
+            {
+                ((PlayerCustomController)player).rangedSwordHit = false;
+            }
         }
     }
 }

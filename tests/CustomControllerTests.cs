@@ -16,23 +16,32 @@ public class CustomControllerTests : Game
         PlayerCustomController controller = player.AddComponent<PlayerCustomController>();
         controller.sprite = player.AddComponent<SpriteRenderer>();
         controller.hp = player.AddComponent<HasHealth>();
-        controller.hp.maxHealth = 2;
+        controller.hp.maxHealth = 3;
         controller.doorMask = LayerMask.GetMask("Door");
         controller.sword = new GameObject("Sword");
         controller.sword.AddComponent<BoxCollider>().isTrigger = true;
+        controller.sword.AddComponent<Sword>().player = controller;
         controller.sword.transform.parent = player.transform;
         controller.sword.SetActive(false);
         slide.player = controller;
         GameObject door = new GameObject("Door") { layer = LayerMask.NameToLayer("Door") };
         door.AddComponent<BoxCollider>();
         door.transform.position = new Vector3(2f, 0f, 0f);
+        GameObject wall = new GameObject("Wall");
+        wall.AddComponent<BoxCollider>();
+        wall.transform.position = new Vector3(0f, -3f, 0f);
         Host.RunFrame();
 
         Press(1, KeyCode.X);
         Assert.True(controller.sword.activeSelf);
         Host.RunFrames(13);
+        Assert.Null(controller.sword.transform.parent);
+        Host.RunFrames(10);
         Assert.False(controller.sword.activeSelf);
         Assert.Equal(player.transform, controller.sword.transform.parent);
+        Press(1, KeyCode.X);
+        Assert.True(controller.sword.activeSelf);
+        Host.RunFrames(23);
         Press(3, KeyCode.RightArrow);
         Assert.Equal(0.2f, player.transform.position.x, 4);
 
