@@ -162,12 +162,7 @@ public class EnemyTests : Game
         Assert.Equal(new Vector3(39.5f, 5.5f, -10f), CameraAt);
         Assert.True(ArrowKeyMovement.playerMove);
 
-        Movement.bowPicked = true;
-        Press(1, KeyCode.Space);
-        Press(1, KeyCode.Space);
-        Press(1, KeyCode.RightArrow);
-        GameObject arrow = Movement.bow;
-        Press(1, KeyCode.Z);
+        GameObject arrow = ShootArrowRight();
         Host.RunFrames(80);
         Assert.False(arrow.activeSelf);
         Assert.Equal(Player.transform, arrow.transform.parent);

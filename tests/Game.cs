@@ -58,6 +58,17 @@ public abstract class Game
         return health;
     }
 
+    /// <summary>Gives the player the bow, takes it with Space, faces right and shoots; returns the arrow.</summary>
+    protected static GameObject ShootArrowRight()
+    {
+        Movement.bowPicked = true;
+        Press(1, KeyCode.Space);
+        Press(1, KeyCode.Space);
+        Press(1, KeyCode.RightArrow);
+        Press(1, KeyCode.Z);
+        return Movement.bow;
+    }
+
     protected static void Put(GameObject o, float x, float y)
     {
         o.transform.position = new Vector3(x, y, o.transform.position.z);

@@ -79,12 +79,7 @@ public class WeaponTests : Game
     public void BowSpendsARupeePerArrowAndShootsNoneAtZero()
     {
         Load("Dungeon");
-        Movement.bowPicked = true;
-        Press(1, KeyCode.Space);
-        Press(1, KeyCode.Space);
-        Press(1, KeyCode.RightArrow);
-        GameObject arrow = Movement.bow;
-        Press(1, KeyCode.Z);
+        GameObject arrow = ShootArrowRight();
         Assert.Equal(4, Movement.inventory.GetRupees());
         Host.RunFrames(20);
         Assert.True(arrow.transform.position.x > 41f);
