@@ -132,6 +132,8 @@ public class WallMaster : MonoBehaviour
                 down = false;
                 active = false;
                 objectSprite.enabled = false;
+                // Hidden, it touches nothing: no grab or hurt until it respawns.
+                GetComponent<Collider>().enabled = false;
                 // The int overload of Random.Range excludes the maximum, so the hidden delay is a
                 // whole 3 to 7 seconds.
                 spawnTime = Random.Range(3, 8);
@@ -204,6 +206,7 @@ public class WallMaster : MonoBehaviour
         {
             active = true;
             objectSprite.enabled = true;
+            GetComponent<Collider>().enabled = true;
             up = true;
             spawnCheck = 0f;
             target = transform.position + Vector3.up * 2;

@@ -168,5 +168,13 @@ public class EnemyTests : Game
         Assert.Equal(Player.transform, arrow.transform.parent);
         Press(1, KeyCode.Z);
         Assert.True(arrow.activeSelf);
+
+        Assert.False(wallMaster.GetComponent<SpriteRenderer>().enabled);
+        float health = Movement.hp.health;
+        Put(Player, 47.5f, 13f);
+        Host.RunFrame();
+        Assert.Null(Player.transform.parent);
+        Assert.True(ArrowKeyMovement.playerMove);
+        Assert.Equal(health, Movement.hp.health);
     }
 }
