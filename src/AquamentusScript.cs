@@ -32,6 +32,7 @@ public class AquamentusScript : MonoBehaviour
 
     public AudioClip bossClip;
     public HasHealth bossHealth;
+    private float lastBossHealth;
     void Start()
     {
         
@@ -42,16 +43,17 @@ public class AquamentusScript : MonoBehaviour
     {
         HandleMovement();
 
-        // Sound plays on every physics step while health stays at 2 or 1, not once per change.
-        if(bossHealth.health == 2)
+        // Sound plays once when health comes to 2 and once when it comes to 1, not on every step.
+        if(bossHealth.health == 2 && lastBossHealth != 2)
         {
             AudioSource.PlayClipAtPoint(bossClip, Camera.main.transform.position);
 
         }
-        if(bossHealth.health == 1)
+        if(bossHealth.health == 1 && lastBossHealth != 1)
         {
             AudioSource.PlayClipAtPoint(bossClip, Camera.main.transform.position);
         }
+        lastBossHealth = bossHealth.health;
     }
 
     void HandleMovement()

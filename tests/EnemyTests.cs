@@ -57,6 +57,11 @@ public class EnemyTests : Game
         }
         Assert.InRange(least, 87.97f, 88.1f);
         Assert.InRange(most, 92.9f, 93.03f);
+
+        int played = AudioSource.played;
+        boss.GetComponent<HasHealth>().health = 1f;
+        Host.RunFrames(20);
+        Assert.Equal(played + 1, AudioSource.played);
     }
 
     [Fact]

@@ -53,8 +53,12 @@ namespace UnityEngine
 
     public class AudioSource : Component
     {
+        /// <summary>How many clips the scripts have started, for the tests; nothing is played.</summary>
+        internal static int played;
+
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {
+            played++;
         }
     }
 
