@@ -197,8 +197,8 @@ public class PlayerCustomController : MonoBehaviour
 
         // Captured before the sword is pushed forward, so it holds the pre-swing position.
         originalSwordPosition = sword.transform.position;
-        // GetRotationFromFacing also sets the matching attack animation flag, which the four
-        // resets below then clear.
+        // GetRotationFromFacing also sets the matching attack animation flag, which stays on until
+        // the swing ends.
         sword.transform.rotation = Quaternion.Euler(GetRotationFromFacing()); // change words rotation based on direction
 
         float distanceFromPlayer = 1f;
@@ -221,11 +221,6 @@ public class PlayerCustomController : MonoBehaviour
         }
 
         isAttacking = true;
-
-        anim.SetBool("attack_right", false);
-        anim.SetBool("attack_down", false);
-        anim.SetBool("attack_up", false);
-        anim.SetBool("attack_left", false);
 
         // Places the sword one unit in front of the player in the facing direction.
         sword.transform.position += (1*(GetDirectionFromFacing()));
@@ -279,6 +274,10 @@ public class PlayerCustomController : MonoBehaviour
             {
                 attackTimer = 0f; // sit dont need for extended time to do damage needs to be one shot 
                 isAttacking = false; // done attacking
+                anim.SetBool("attack_right", false);
+                anim.SetBool("attack_down", false);
+                anim.SetBool("attack_up", false);
+                anim.SetBool("attack_left", false);
                 // A thrown sword is left loose so the ranged branch can move it; only a melee-only
                 // swing is put back here.
                 if (!isAttackingRanged)

@@ -34,8 +34,10 @@ public class CustomControllerTests : Game
 
         Press(1, KeyCode.X);
         Assert.True(controller.sword.activeSelf);
+        Assert.True(player.GetComponent<Animator>().GetBool("attack_down"));
         Host.RunFrames(13);
         Assert.Null(controller.sword.transform.parent);
+        Assert.False(player.GetComponent<Animator>().GetBool("attack_down"));
         Host.RunFrames(10);
         Assert.False(controller.sword.activeSelf);
         Assert.Equal(player.transform, controller.sword.transform.parent);
