@@ -105,9 +105,9 @@ public class ArrowKeyMovement : MonoBehaviour {
         rb.velocity = Vector3.zero;
         anim.SetFloat("horizontal_input", Input.GetAxisRaw("Horizontal"));
         anim.SetFloat("vertical_input", Input.GetAxisRaw("Vertical"));
-        // With no axis input the animator is frozen on its current frame instead of switching to
-        // another clip.
-        if ((Input.GetAxisRaw("Horizontal") == 0) && (Input.GetAxisRaw("Vertical") == 0)) {
+        // With no axis input and no swing the animator is frozen on its current frame instead of
+        // switching to another clip.
+        if ((Input.GetAxisRaw("Horizontal") == 0) && (Input.GetAxisRaw("Vertical") == 0) && !isAttacking) {
             anim.speed = 0.0f;
         }
         else {
