@@ -28,7 +28,7 @@ public class Bomb : MonoBehaviour
         foreach (Collider g in colliders) {
             if (g.CompareTag("enemy") || g.CompareTag("Player")) {
                 // Every object with those tags must carry HasHealth.
-                g.GetComponent <HasHealth>().RestoreHealth(-1f);
+                g.GetComponent <HasHealth>().RestoreHealth(-damage);
             }
         }
         Destroy(gameObject);
