@@ -123,6 +123,7 @@ public static class Scenes
         Room(7.5f, 5.5f);
         Spell spell = player.gameObject.AddComponent<Spell>();
         spell.inventory = player.inventory;
+        spell.detectionSize = new Vector3(2f, 2f, 2f);
         spell.windPrefab = Host.Prefab(Make("Wind", 0f, 0f, "Default"));
         spell.windPrefab.AddComponent<TimedDestroy>().duration = 0.5f;
         spell.icePrefab = Host.Prefab(Make("Ice", 0f, 0f, "Default"));

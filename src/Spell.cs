@@ -161,7 +161,7 @@ public class Spell : MonoBehaviour
     {
         // The box uses transform.forward, while the wind spell uses facing from ArrowKeyMovement,
         // so the two aim independently.
-        Collider[] waterTiles = Physics.OverlapBox(transform.position + transform.forward * detectionDistance, detectionSize, transform.rotation, LayerMask.GetMask("Water"));
+        Collider[] waterTiles = Physics.OverlapBox(transform.position + transform.forward * detectionDistance, detectionSize / 2, transform.rotation, LayerMask.GetMask("Water"));
         Debug.Log(waterTiles.Length);
 
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
