@@ -27,8 +27,8 @@ public class BoomerangScript : MonoBehaviour
             Debug.Log("destroy keese");
             Destroy(other.gameObject);
         }
-        else {
-            // Every other object it touches must have a CanMove component.
+        else if (other.gameObject.GetComponent<CanMove>() != null) {
+            // Any other object with a CanMove component is stunned; a wall only turns it back.
             other.gameObject.GetComponent<CanMove>().canMove = true;
         }
     }
