@@ -292,7 +292,7 @@ public class ArrowKeyMovement : MonoBehaviour {
         sword.SetActive(true);
         originalSwordPosition = sword.transform.position;
         sword.transform.rotation = Quaternion.Euler(GetRotationFromFacing());
-        float x = 1;
+        float distanceFromPlayer = 1;
         AudioSource.PlayClipAtPoint(swordAttack, Camera.main.transform.position);
         
         if (hp.GetHealth() >= 3) {
@@ -306,7 +306,7 @@ public class ArrowKeyMovement : MonoBehaviour {
         isAttacking = true;
         // The sword is placed one unit ahead in the facing direction.
         sword.transform.position += 1 * GetDirectionFromFacing();
-        targetSwordPositionRanged = sword.transform.position + x * 4 * GetDirectionFromFacing();
+        targetSwordPositionRanged = sword.transform.position + distanceFromPlayer * 4 * GetDirectionFromFacing();
     }
 
     void StartBoomerangAttack()

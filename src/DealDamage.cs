@@ -7,12 +7,12 @@ public class DealDamage : MonoBehaviour
     public AudioClip enemyHit;
     void OnTriggerEnter(Collider other)
     {
-        HasHealth temp = other.gameObject.GetComponent<HasHealth>();
-        if (temp != null) {
+        HasHealth otherHealth = other.gameObject.GetComponent<HasHealth>();
+        if (otherHealth != null) {
             AudioSource.PlayClipAtPoint(enemyHit, Camera.main.transform.position);
             // Knockback is a unit vector pointing from this object toward the one it hit.
             Vector3 knockback = -(transform.position - other.transform.position).normalized;
-            temp.AlterEnemyHealth(damage, knockback);
+            otherHealth.AlterEnemyHealth(damage, knockback);
         }
     }
 }
