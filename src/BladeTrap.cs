@@ -65,10 +65,10 @@ public class BladeTrap : MonoBehaviour
     }
     private void PlayerPosition()
     {
-        Vector2 tempUp = (Vector2)transform.up; // interchaining with cardinal direction
-        Vector2 tempRight = (Vector2)transform.right;
-        Vector2 tempDown = (Vector2)(-transform.up);
-        Vector2 tempLeft = (Vector2)(-transform.right);
+        Vector2 tempUp = transform.up; // interchaining with cardinal direction
+        Vector2 tempRight = transform.right;
+        Vector2 tempDown = -transform.up;
+        Vector2 tempLeft = -transform.right;
         // A direction fires only if there is no wall within 2 units and the player is within
         // raycastDistance (7). Up, right, down and left are checked in that order, and the first
         // match wins.

@@ -159,7 +159,7 @@ public class PlayerCustomController : MonoBehaviour
             }
                 // The player is pushed 2 units through the door so the next frame's raycast no
                 // longer finds the same door.
-                base.transform.position = base.transform.position + 2 * direction;
+                transform.position = transform.position + 2 * direction;
                 sprite.sortingOrder = -1;
                 StartCoroutine(cameraTransition.MoveCamera(targetPosition));
 
@@ -226,7 +226,7 @@ public class PlayerCustomController : MonoBehaviour
         sword.transform.position += (1*(GetDirectionFromFacing()));
 
         // Four units beyond the pushed sword, i.e. five from where it started.
-        targetSwordPositionRanged = sword.transform.position + distanceFromPlayer * 4 * (GetDirectionFromFacing());
+        targetSwordPositionRanged = sword.transform.position + distanceFromPlayer * 4 * GetDirectionFromFacing();
 
 
     }
@@ -241,11 +241,11 @@ public class PlayerCustomController : MonoBehaviour
         if (isAttackingRanged && !isAttacking) {
             float displacement = Vector3.Distance(sword.transform.position, originalSwordPosition);
 
-            if ((rangedSwordHit))
+            if (rangedSwordHit)
             {
                 Debug.Log("rangedswordhit");
                 sword.GetComponent<BoxCollider>().enabled = true;
-                sword.transform.position += (swordAttackDirection) * thrustSpeed * 2.5f * Time.deltaTime;
+                sword.transform.position += swordAttackDirection * thrustSpeed * 2.5f * Time.deltaTime;
             } else 
             {   
                 Debug.Log("rangedSwordhit is false");

@@ -197,7 +197,7 @@ public class Spell : MonoBehaviour
         foreach (var enemy in enemies)
         {
             // Every enemy within 4 units in any direction is frozen, unlike the wind spell's cone.
-            if(((enemy.transform.position - playerPos).magnitude <= 4f))
+            if((enemy.transform.position - playerPos).magnitude <= 4f)
             {
                 Renderer renderer = enemy.GetComponent<Renderer>();
             
