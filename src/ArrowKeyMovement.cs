@@ -305,7 +305,7 @@ public class ArrowKeyMovement : MonoBehaviour {
         }
         isAttacking = true;
         // The sword is placed one unit ahead in the facing direction.
-        sword.transform.position += 1 * GetDirectionFromFacing();
+        sword.transform.position += distanceFromPlayer * GetDirectionFromFacing();
         targetSwordPositionRanged = sword.transform.position + distanceFromPlayer * 4 * GetDirectionFromFacing();
     }
 

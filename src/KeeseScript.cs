@@ -54,7 +54,7 @@ public class KeeseScript : MonoBehaviour
 
     public bool checkWall(GameObject obj, LayerMask wallLayer, Vector3 movement)
     {
-        return (Physics.Raycast(obj.transform.position, movement, 0.1f, wallLayer));
+        return Physics.Raycast(obj.transform.position, movement, distanceToCheck, wallLayer);
     }
     
     private void Move2()

@@ -223,7 +223,7 @@ public class PlayerCustomController : MonoBehaviour
         isAttacking = true;
 
         // Places the sword one unit in front of the player in the facing direction.
-        sword.transform.position += (1*(GetDirectionFromFacing()));
+        sword.transform.position += distanceFromPlayer * GetDirectionFromFacing();
 
         // Four units beyond the pushed sword, i.e. five from where it started.
         targetSwordPositionRanged = sword.transform.position + distanceFromPlayer * 4 * GetDirectionFromFacing();

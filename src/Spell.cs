@@ -80,7 +80,7 @@ public class Spell : MonoBehaviour
         float rotationAngle = rotation.eulerAngles.y; // Get the y-axis rotation from the look direction
 
         // Adjust for the fact that the sprite needs to be flipped for up direction
-        if (direction == new Vector3(0, 1, 0))
+        if (direction == Vector3.up)
         {
             rotationAngle += 180;
         }
