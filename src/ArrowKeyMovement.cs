@@ -59,7 +59,6 @@ public class ArrowKeyMovement : MonoBehaviour {
     /// The weapon starts as boomerang, matching the label set here.
     /// </summary>
     void Start() {
-        SpriteRenderer sprite = GetComponent<SpriteRenderer>();
         playerMove = true;
         if (text != null) {
             text.text = "BOOMERANG";
@@ -194,7 +193,7 @@ public class ArrowKeyMovement : MonoBehaviour {
             AudioSource.PlayClipAtPoint(placeBomb, Camera.main.transform.position);
             Debug.Log("Placed");
             inventory.AddBombs(-1);
-            GameObject bom = Instantiate(bomb, this.transform.position, Quaternion.identity);
+            Instantiate(bomb, this.transform.position, Quaternion.identity);
             }
     }
 
@@ -353,7 +352,6 @@ public class ArrowKeyMovement : MonoBehaviour {
         // The flying phase starts only after the melee swing has finished, and it lasts until
         // something clears rangedSwordHit.
         if (isAttackingRanged && isAttacking == false) {
-            var displacementRanged = Vector3.Distance(sword.transform.position, originalSwordPosition);
             if (rangedSwordHit) {
                 Debug.Log("rangedswordhit");
                 sword.GetComponent<BoxCollider>().enabled = true;
@@ -369,7 +367,6 @@ public class ArrowKeyMovement : MonoBehaviour {
             }
         }
         if (isAttacking) {
-            var displacement = Vector3.Distance(sword.transform.position, originalSwordPosition);
             attackTimer += Time.deltaTime;
             // The collider is on for the first attackTime (0.25 s) of the swing. After that the
             // swing ends.

@@ -67,7 +67,6 @@ public class PlayerCustomController : MonoBehaviour
 
     void Start()
     {
-        SpriteRenderer sprite = GetComponent<SpriteRenderer>();
         ArrowKeyMovement.playerMove = true;
         Screen.SetResolution(1024, 960, false);
         targetSwordPosition = sword.transform.position;
@@ -239,8 +238,6 @@ public class PlayerCustomController : MonoBehaviour
     void HandleSwordAttack()
     {
         if (isAttackingRanged && !isAttacking) {
-            float displacement = Vector3.Distance(sword.transform.position, originalSwordPosition);
-
             if (rangedSwordHit)
             {
                 Debug.Log("rangedswordhit");
@@ -260,7 +257,6 @@ public class PlayerCustomController : MonoBehaviour
         
         if (isAttacking)
         {
-            float displacement = Vector3.Distance(sword.transform.position, originalSwordPosition);
             attackTimer += Time.deltaTime; // Increase the timer every frame
 
             // The collider stays on while the timer is within 0.25 s, then the swing ends on the
