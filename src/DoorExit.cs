@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Actually GelScript is elsewhere; this trigger shifts the camera relative to wherever it is now.
+/// This trigger shifts the camera relative to wherever it is now.
 /// </summary>
 public class DoorExit : MonoBehaviour
 {
